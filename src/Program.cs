@@ -60,7 +60,7 @@ namespace AiToPng
                 {
                     // Configure PNG options with RGBA
                     PngOptions pngOptions = new PngOptions();
-                    pngOptions.ResolutionSettings = new Aspose.PSD.ResolutionSetting(image.Width, image.Height);
+                    pngOptions.ResolutionSettings = new Aspose.PSD.ResolutionSetting(image.HorizontalResolution, image.VerticalResolution);
                     pngOptions.ColorType = PngColorType.TruecolorWithAlpha;
                     pngOptions.BitDepth = 8;
 

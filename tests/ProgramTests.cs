@@ -44,6 +44,9 @@ namespace AiToPng.Tests
             byte[] png = File.ReadAllBytes(ai + ".png");
             // IHDR: width and height (big-endian), bit depth, colour type.
             Assert.Equal(new byte[] { 0, 0, 0, 40, 0, 0, 0, 20, 8, 6 }, png[16..26]);
+            // pHYs: 72 dpi (2834 pixels per metre) both ways.
+            int phys = png.AsSpan().IndexOf("pHYs"u8) + 4;
+            Assert.Equal(new byte[] { 0, 0, 11, 18, 0, 0, 11, 18, 1 }, png[phys..(phys + 9)]);
         }
 
         [Fact]

@@ -15,7 +15,6 @@ namespace Aspose.PSD
 
     public class Image
     {
-        /// <summary>Reads the file's bytes, so ImageMagick tells a PDF- from a PostScript-based AI by content.</summary>
         public static FileFormats.Ai.AiImage Load(string filePath)
         {
             return new FileFormats.Ai.AiImage(new MagickImage(File.ReadAllBytes(filePath)));
@@ -29,6 +28,8 @@ namespace Aspose.PSD.FileFormats.Ai
     {
         public int Width => (int)magickImage.Width;
         public int Height => (int)magickImage.Height;
+        public double HorizontalResolution => magickImage.Density.X;
+        public double VerticalResolution => magickImage.Density.Y;
 
         public void Save(string filePath, PngOptions options)
         {
