@@ -26,8 +26,6 @@ namespace Aspose.PSD.FileFormats.Ai
 {
     public class AiImage(MagickImage magickImage) : IDisposable
     {
-        public int Width => (int)magickImage.Width;
-        public int Height => (int)magickImage.Height;
         public double HorizontalResolution => magickImage.Density.X;
         public double VerticalResolution => magickImage.Density.Y;
 
